@@ -53,7 +53,7 @@ public class TradeHistoryTests
         admin = new Browser("ADMIN");
         admin.Post(("rblClient", "1"), (ClientId, "C1"), ("ClientIdSearchUC$ddlGroupId", "G2"), Submit);
         Assert.Equal(new[] { "1006", "1005", "1004", "1003", "1002", "1001" }, admin.ApplicationNos);
-        Assert.Equal("G1:Group One", admin.Options("ClientIdSearchUC$ddlGroupId").Single(option => admin.Html.Contains("selected=\"selected\" value=\"" + option.Split(':')[0])));
+        Assert.Contains("<option selected=\"selected\" value=\"G1\">Group One</option>", admin.Html);
         admin.Post(("chkManual", "on"), Submit);
         Assert.Equal(new[] { "1006", "1005", "1004", "1001" }, admin.ApplicationNos);
     }
