@@ -72,6 +72,9 @@ public class TradeHistoryTests
 
         admin.Post((From, Day(1)), (To, Day(1)), Submit);
         Assert.Equal("From date should be less than or equal to current date<br/><li>To date should be less than or equal to current date", admin.Message);
+
+        admin.Post((From, "31/02/2026"), (To, Day(0)), Submit);
+        Assert.Equal("Please enter valid dates (dd/mm/yyyy)", admin.Message);
     }
 
     [Fact]
