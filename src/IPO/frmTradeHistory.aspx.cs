@@ -722,7 +722,7 @@ public partial class IPO_frmTradeHistory : BasePage
         }
         catch (Exception ex)
         {
-            // A date that cannot be read fails the validation instead of letting the search run.
+            // A date that cannot be read fails the validation, with a message, instead of passing it.
             args.IsValid = false;
             ((CustomValidator)source).ErrorMessage = "Please enter valid dates (dd/mm/yyyy)";
             ErrorLog.WriteLog("frmTradeHistory.aspx", "cvPGChequeUpdate_ServerValidate", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
