@@ -432,13 +432,13 @@ public partial class IPO_frmTradeHistory : BasePage
             }
             else if (e.CommandName == "Minimize")
             {
-                Image imgToggle2 = (Image)grdTradeHistory.Rows[nRowIndex].FindControl("imgToggle");
-                imgToggle2.ImageUrl = IMAGESFolder + "bdown.gif";
-                imgToggle2.ToolTip = "Click here to view dtails";
-                LinkButton lnkDetails2 = (LinkButton)grdTradeHistory.Rows[nRowIndex].FindControl("lnkDetails");
-                lnkDetails2.CommandName = "Maximize";
-                GridView grdDetails2 = (GridView)grdTradeHistory.Rows[nRowIndex].FindControl("grdDetails");
-                grdDetails2.Visible = false;
+                Image imgToggle = (Image)grdTradeHistory.Rows[nRowIndex].FindControl("imgToggle");
+                imgToggle.ImageUrl = IMAGESFolder + "bdown.gif";
+                imgToggle.ToolTip = "Click here to view dtails";
+                LinkButton lnkDetails = (LinkButton)grdTradeHistory.Rows[nRowIndex].FindControl("lnkDetails");
+                lnkDetails.CommandName = "Maximize";
+                GridView grdDetails = (GridView)grdTradeHistory.Rows[nRowIndex].FindControl("grdDetails");
+                grdDetails.Visible = false;
             }
         }
         catch (Exception ex)
