@@ -736,7 +736,6 @@ public partial class IPO_frmTradeHistory : BasePage
     {
         try
         {                 
-            GenericResponse objGenResponse = new GenericResponse();
             string sCancelIPOXML = string.Empty;
 
             sCancelIPOXML = CreateCancelIPOXML();
