@@ -25,8 +25,7 @@ public class Browser
 
     /// <summary>
     /// Posts the form back with its hidden fields, enabled text boxes, checked boxes and selected options (a list
-    /// with no options sends nothing),
-    /// with the changes on top; a null value leaves a field out.
+    /// with no options sends nothing), with the changes on top; a null value leaves a field out.
     /// </summary>
     public void Post(params (string Name, string Value)[] changes)
     {
